@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses an unlock dialog set in the inspector instead of creating the prefab.
+/// </summary>
+public class EndGameDialogAnimatorWithUnlockedChameleons : EndGameDialogAnimator
+{
+    public GameObject UnlockDialogRoot;
+
+    public override GameObject GetUnlockDialogRoot()
+    {
+        // Returns the assigned object as is; nothing is created and no null check is made.
+        return UnlockDialogRoot;
+    }
+}
