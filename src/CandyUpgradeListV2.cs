@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class CandyUpgradeListV2
+{
+	public CandyUpgradeModel[] CandyUpgradeModels;
+}

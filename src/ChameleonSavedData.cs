@@ -1,0 +1,3 @@
+public class ChameleonSavedData : BaseItemSavedDataV2<HeroAnimationNames, ChameleonShopInfo>
+{
+}

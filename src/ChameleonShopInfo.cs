@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ChameleonShopInfo : BaseShopInfo
+{
+	public string Title;
+}

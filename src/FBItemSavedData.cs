@@ -1,0 +1,3 @@
+public class FBItemSavedData : BaseItemSavedDataV1<FBUserInfo>
+{
+}

@@ -1,0 +1,5 @@
+public enum FlyingAnimationType
+{
+	COIN,
+	DIAMOND
+}

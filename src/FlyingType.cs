@@ -1,0 +1,7 @@
+public enum FlyingType
+{
+	FLYING_COIN,
+	FLYING_DIAMOND,
+	FLYING_HEART,
+	FLYING_STAR
+}

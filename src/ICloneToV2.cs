@@ -1,0 +1,4 @@
+public interface ICloneToV2<T>
+{
+	T CloneToV2();
+}

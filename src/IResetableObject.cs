@@ -1,0 +1,4 @@
+public interface IResetableObject
+{
+	void ResetSelf();
+}

@@ -1,0 +1,5 @@
+public class MyFacebook
+{
+	public string id;
+	public string name;
+}

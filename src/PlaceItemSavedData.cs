@@ -1,0 +1,3 @@
+public class PlaceItemSavedData : BaseItemSavedDataV2<ItemSpriteNames, PlaceShopInfo>
+{
+}

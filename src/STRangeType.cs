@@ -1,0 +1,6 @@
+public enum STRangeType
+{
+	RANGE_TOTAL,
+	RANGE_MISSION_START,
+	RANGE_GAME_START
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class StatusBarScript : MonoBehaviour
+{
+	public UILabel StatusBarCoinLabel;
+	public UILabel StatusBarDiamondLabel;
+}

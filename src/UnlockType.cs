@@ -1,0 +1,7 @@
+public enum UnlockType
+{
+	LEVEL_UP,
+	CANDY,
+	MELEON,
+	PLACE,
+}

@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIDraggableCamera (the real NGUI is not available here).
+using UnityEngine;
+
+public class UIDraggableCamera : MonoBehaviour
+{
+}

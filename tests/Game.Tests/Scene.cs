@@ -1,0 +1,137 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The host's part for the tests: a clean engine and game state, objects with scripts, frames, and
+/// one game scene with its mouth, tongue, hero, pool and sound.
+/// </summary>
+public static class Scene
+{
+	public const float FrameTime = 1f / 60f;
+
+	public static void Reset()
+	{
+		EngineHost.Reset();
+		// The game's own singletons are lazily created plain classes; a test starts without them.
+		foreach (Type type in typeof(Candy).Assembly.GetTypes())
+		{
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (field.FieldType == type && !field.IsInitOnly && !field.IsLiteral)
+				{
+					field.SetValue(null, null);
+				}
+			}
+		}
+		GameManager.modeGame = 0;
+		GameManager.timeAttack = 0f;
+		GameManager.currenLevel = 0;
+		Hero.typeAnimation = "";
+		Tongue.eatByTongue = false;
+		Tongue.tongueSize = 0f;
+		LifeManager.life = 3;
+	}
+
+	public static GameObject Make(string name, GameObject parent = null)
+	{
+		GameObject obj = new GameObject(name);
+		if (parent != null)
+		{
+			obj.transform.parent = parent.transform;
+		}
+		return obj;
+	}
+
+	public static T Add<T>(string name, GameObject parent = null) where T : Component
+	{
+		return Make(name, parent).AddComponent<T>();
+	}
+
+	public static void Frames(int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			EngineHost.Frame(FrameTime);
+		}
+	}
+
+	public static void Seconds(float seconds)
+	{
+		Frames(Mathf.CeilToInt(seconds / FrameTime) + 1);
+	}
+
+	public static void Click(GameObject button)
+	{
+		button.SendMessage("OnClick");
+	}
+
+	/// <summary>
+	/// One game scene: "GameManager" with its mission dialog, the pool with its pop-up prefabs, the
+	/// sound, the hero with its tongue, and the mouth holding EatCandy.
+	/// </summary>
+	public static EatCandy Game()
+	{
+		GameObject manager = Make("GameManager");
+		manager.AddComponent<GameManager>();
+		manager.AddComponent<MissionDialogAnimation>();
+
+		GameObjectPool pool = Add<GameObjectPool>("GameObjectPool");
+		pool.CoinPrefab = Prefab<Coin>("Coin");
+		pool.TimeMode = Prefab<TimeMode>("TimeMode");
+		pool.CandyMode = Prefab<CandyMode>("CandyMode");
+
+		AudioManager audio = Add<AudioManager>("AudioManager");
+		audio.audioSourceMusic = Add<AudioSource>("Music", audio.gameObject);
+		audio.audioSourceSound = Add<AudioSource>("Sound", audio.gameObject);
+		audio.audioSourceScore = Add<AudioSource>("Score", audio.gameObject);
+		audio.chewAudio_chew_1 = new AudioClip { name = "chew" };
+		audio.coin_blast_1 = new AudioClip { name = "coin" };
+
+		GameObject hero = Make("Hero");
+		hero.transform.localPosition = new Vector3(300, 100, 0);
+		Tongue tongue = Add<Tongue>("Tongue", hero);
+		tongue.tag = "Tongue";
+		tongue.gameObject.AddComponent<BoxCollider>();
+		tongue.tongueObj = Make("TongueBody", tongue.gameObject);
+		tongue.tongueObj.transform.localScale = new Vector3(1, 0, 1);
+
+		EatCandy mouth = Add<EatCandy>("Mouth", hero);
+		mouth.gameObject.AddComponent<BoxCollider>();
+		mouth.HeroPosition = hero;
+		return mouth;
+	}
+
+	public static GameObject Prefab<T>(string name) where T : Component
+	{
+		GameObject prefab = Make(name);
+		prefab.AddComponent<T>();
+		EngineHost.RegisterResource("Prefabs/" + name, prefab);
+		return prefab;
+	}
+
+	/// <summary>
+	/// A treat as the game's prefab holds it: Candy with its two tk2d sprites, tagged "Candy".
+	/// </summary>
+	public static Candy Treat(CandyTypeTable type)
+	{
+		GameObject obj = Make("Candy");
+		obj.tag = "Candy";
+		obj.AddComponent<BoxCollider>();
+		Candy candy = obj.AddComponent<Candy>();
+		candy.candySprite = Add<tk2dSprite>("Sprite", obj);
+		candy.candyLightSprite = Add<tk2dSprite>("Light", obj);
+		candy.particleObj = Make("Particle");
+		candy.sub2ScoreObj = Make("Sub2Score");
+		candy.candyWithType((int)type);
+		return candy;
+	}
+
+	public static void Eat(EatCandy mouth, Candy candy)
+	{
+		mouth.SendMessage("OnTriggerEnter", candy.GetComponent<Collider>());
+	}
+}
