@@ -77,12 +77,16 @@ public static class Scene
 	{
 		GameObject manager = Make("GameManager");
 		manager.AddComponent<GameManager>();
-		manager.AddComponent<MissionDialogAnimation>();
+		MissionDialogAnimation missionDialog = manager.AddComponent<MissionDialogAnimation>();
+		missionDialog.missionDialog = Make("MissionDialog", manager);
+		missionDialog.missionLabel = missionDialog.missionDialog.AddComponent<UILabel>();
 
 		GameObjectPool pool = Add<GameObjectPool>("GameObjectPool");
 		pool.CoinPrefab = Prefab<Coin>("Coin");
 		pool.TimeMode = Prefab<TimeMode>("TimeMode");
+		pool.TimeMode.GetComponent<TimeMode>().timeLabel = pool.TimeMode.AddComponent<UILabel>();
 		pool.CandyMode = Prefab<CandyMode>("CandyMode");
+		pool.CandyMode.GetComponent<CandyMode>().modeSprite = pool.CandyMode.AddComponent<tk2dSprite>();
 
 		AudioManager audio = Add<AudioManager>("AudioManager");
 		audio.audioSourceMusic = Add<AudioSource>("Music", audio.gameObject);
