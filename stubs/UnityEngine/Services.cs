@@ -68,6 +68,15 @@ namespace UnityEngine
 		}
 
 		public static void OpenURL(string url) { lastOpenedURL = url; }
+
+		// Sends OnApplicationQuit to every script, as the engine does before the player closes.
+		public static void Quit()
+		{
+			foreach (GameObject g in EngineHost.objects.ToArray())
+			{
+				foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour) EngineHost.Call(c, "OnApplicationQuit");
+			}
+		}
 	}
 
 	public static class Resources
