@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// A coin that pops out above the hero: each one is a coin earned this round (EatCandy.mCoin).
+/// A coin that pops out above the hero: each one is a coin earned this round (EatCandy.mCoin) and
+/// goes to the player's coins; the results screen adds only the skin bonus on top.
 /// Mode 108 comes from a single treat, 109 from a meal. It removes itself after a short time.
 /// </summary>
 public class Coin : MonoBehaviour
@@ -12,6 +13,7 @@ public class Coin : MonoBehaviour
 	public void loadMode(int mode)
 	{
 		EatCandy.mCoin++;
+		PlayerInfo.INSTANCE.IncInfo(PlayerInfo.InfoType.COIN, 1, true);
 		StartCoroutine(RemoveSelf());
 	}
 

@@ -252,10 +252,6 @@ public class EndGameTouramentScript : BaseEndGameScript
 	                    if (missionInfo.status)
 	                    {
 	                        piranhaSpriteActive.gameObject.SetActive(true);
-	                        // Coins from a completed mission are also added in
-	                        // CalculateLevelAndExperience, so a completed mission pays its coins
-	                        // in both places.
-	                        PlayerInfo.INSTANCE.IncInfo(PlayerInfo.InfoType.COIN, missionInfo.coins, true);
 	                    }
 	                    else
 	                    {
@@ -272,7 +268,6 @@ public class EndGameTouramentScript : BaseEndGameScript
 	                    if (missionInfo.status)
 	                    {
 	                        mettersSpriteActive.gameObject.SetActive(true);
-	                        PlayerInfo.INSTANCE.IncInfo(PlayerInfo.InfoType.COIN, missionInfo.coins, true);
 	                    }
 	                    else
 	                    {
@@ -289,7 +284,6 @@ public class EndGameTouramentScript : BaseEndGameScript
 	                    if (missionInfo.status)
 	                    {
 	                        avoidSpiderSpriteActive.gameObject.SetActive(true);
-	                        PlayerInfo.INSTANCE.IncInfo(PlayerInfo.InfoType.COIN, missionInfo.coins, true);
 	                    }
 	                    else
 	                    {
@@ -364,8 +358,8 @@ public class EndGameTouramentScript : BaseEndGameScript
 			PlayerInfo.INSTANCE.IncInfo(PlayerInfo.InfoType.DIAMOND, bonusDimondFromMissions, true);
 		}
 		
-		// Only the skin bonus is passed here; the base experience is not passed in this call.
-		LevelExpCalculator.INSTANCE.FinishGameWithEndlessLevel (GameManager.currenLevel, xpBonusFromSkin);
+		// The skin and mission bonuses are passed here; the base experience is added in this call.
+		LevelExpCalculator.INSTANCE.FinishGameWithEndlessLevel (GameManager.currenLevel, xpBonusFromSkin + bonusXpFromMissions);
 	}	
 
 	IEnumerator PlaySoundScore()
@@ -607,13 +601,10 @@ public class EndGameTouramentScript : BaseEndGameScript
 		
 		// Increase heart and save
 		PlayerInfo.INSTANCE.IncInfo (PlayerInfo.InfoType.HEART, rewardForLevelUp.hearts, true);
-		StartLevelUpAnimation();
 		StatusBarScript statusBar = GameObject.FindGameObjectWithTag("UniversalBar").GetComponent<StatusBarScript>();
 		
 		// Update Status Bar
 		isShowingCoinIncreaseAnimation = true;
-		// Read after StartLevelUpAnimation has already added the reward, so the count-up starts
-		// from the new total and ends above it by the reward.
 		statusBarCoinBase = PlayerInfo.INSTANCE.GetInfo(PlayerInfo.InfoType.COIN);
 		int statusBarTotalCoinToShow = statusBarCoinBase + rewardForLevelUp.coins;
 		
@@ -624,6 +615,7 @@ public class EndGameTouramentScript : BaseEndGameScript
 		int statusStatusBarTotalDiamondToShow = statusBarDiamondBase + Mathf.FloorToInt(rewardForLevelUp.diamonds);
 		
 		StartCoroutine(UpdateUICoinOrDiamond(statusBarDiamondBase, Mathf.FloorToInt(rewardForLevelUp.diamonds), statusStatusBarTotalDiamondToShow, isShowingDiamondIncreaseAnimation, statusBar.StatusBarDiamondLabel));	
+		StartLevelUpAnimation();
 	}
 	
 	private void StartLevelUpAnimation ()

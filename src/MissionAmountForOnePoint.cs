@@ -7,5 +7,5 @@ public class MissionAmountForOnePoint
 {
 	public float candies;
 	public float powerCandies;
-	public float secondsPlayed;
+	public float candyMisses;
 }

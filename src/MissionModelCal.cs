@@ -13,15 +13,17 @@ public class MissionModelCal
 
 	private const string ACTIVE_MISSIONS_KEY = "ActiveMissions";
 
-	// Only these counters advance during a round.
+	// Only these counters advance during a round (Candy and EatCandy add them).
 	private static readonly STCountType[] MISSION_COUNT_TYPES = new STCountType[]
 	{
 		STCountType.COUNT_CANDIES,
 		STCountType.COUNT_POWER_CANDIES,
-		STCountType.COUNT_SECONDS_PLAYED
+		STCountType.COUNT_CANDY_MISSES
 	};
 
 	private List<MissionInfo> mActiveMissions = null;
+
+	private List<MissionInfo> mMissionNamesAndStatus = null;
 
 	private MissionConfig mMissionConfig = null;
 
@@ -72,9 +74,17 @@ public class MissionModelCal
 		return this.mActiveMissions;
 	}
 
+	/// <summary>
+	/// The missions as last updated: a mission replaced since then stays here, so the results
+	/// screen can still show a completed mission's rewards after it was replaced.
+	/// </summary>
 	public List<MissionInfo> ActiveMissionNamesAndStatus()
 	{
-		return this.ActiveMissions();
+		if (this.mMissionNamesAndStatus == null)
+		{
+			this.mMissionNamesAndStatus = new List<MissionInfo>(this.ActiveMissions());
+		}
+		return this.mMissionNamesAndStatus;
 	}
 
 	public void FindOrUpdateActiveMissionNamesAndStatus()
@@ -96,6 +106,7 @@ public class MissionModelCal
 			}
 			this.SetMissionLines(missionInfo);
 		}
+		this.mMissionNamesAndStatus = new List<MissionInfo>(this.mActiveMissions);
 		this.SaveActiveMissions();
 	}
 
@@ -222,22 +233,16 @@ public class MissionModelCal
 		{
 			return amountForOnePoint.powerCandies;
 		}
-		if (countType == STCountType.COUNT_SECONDS_PLAYED)
+		if (countType == STCountType.COUNT_CANDY_MISSES)
 		{
-			return amountForOnePoint.secondsPlayed;
+			return amountForOnePoint.candyMisses;
 		}
 		return amountForOnePoint.candies;
 	}
 
 	private void SetMissionLines(MissionInfo missionInfo)
 	{
-		float target = missionInfo.amount;
-		if (missionInfo.countType == STCountType.COUNT_SECONDS_PLAYED)
-		{
-			// Seconds targets are shown in minutes, as StatisticModel shows them.
-			target /= 60f;
-		}
-		string name = string.Format(MissionDataV2.INSTANCE.MissionNameFormatWithCountType(missionInfo.countType, missionInfo.rangeType), target);
+		string name = string.Format(MissionDataV2.INSTANCE.MissionNameFormatWithCountType(missionInfo.countType, missionInfo.rangeType), missionInfo.amount);
 		string[] lines = name.Split(new string[] { "/n" }, StringSplitOptions.None);
 		missionInfo.firstLine = lines[0];
 		missionInfo.secondLine = lines.Length > 1 ? lines[1] : string.Empty;

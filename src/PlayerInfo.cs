@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Player values kept in PlayerPrefs. A value changed without save is held in memory only until a
-/// later change of it is saved.
+/// Player values kept in PlayerPrefs; save writes them to disk at once.
 /// </summary>
 public class PlayerInfo
 {
@@ -23,8 +22,6 @@ public class PlayerInfo
 		UNLIMITED_HEART,
 		NO_ADS
 	}
-
-	private Dictionary<InfoType, int> mUnsavedInfos = new Dictionary<InfoType, int>();
 
 	private Dictionary<InfoType, Action> mUIActions = new Dictionary<InfoType, Action>();
 
@@ -101,11 +98,6 @@ public class PlayerInfo
 	public int GetInfo(InfoType type)
 	{
 		type = this.StoredType(type);
-		int value;
-		if (this.mUnsavedInfos.TryGetValue(type, out value))
-		{
-			return value;
-		}
 		return PlayerPrefs.GetInt("PlayerInfo_" + type, this.DefaultValue(type));
 	}
 
@@ -113,14 +105,10 @@ public class PlayerInfo
 	{
 		type = this.StoredType(type);
 		int oldValue = this.GetInfo(type);
+		PlayerPrefs.SetInt("PlayerInfo_" + type, value);
 		if (save)
 		{
-			this.mUnsavedInfos.Remove(type);
-			PlayerPrefs.SetInt("PlayerInfo_" + type, value);
-		}
-		else
-		{
-			this.mUnsavedInfos[type] = value;
+			PlayerPrefs.Save();
 		}
 		Action action;
 		if (value != oldValue && this.mUIActions.TryGetValue(type, out action))

@@ -57,6 +57,7 @@ public class EatingTests
 		TutorialManager.currentState = 6;
 		Eat(mouth, CandyTypeTable.CandyYellow);
 		Assert.Equal(12, EatCandy.mCoin);
+		Assert.Equal(12, PlayerInfo.INSTANCE.GetInfo(PlayerInfo.InfoType.COIN));
 		TutorialManager.currentState = 0;
 	}
 
