@@ -23,7 +23,11 @@ namespace Prime31
 		{
 			string error = null;
 			object result = null;
-			if (!FacebookGraph.sessionOpen)
+			if (FacebookGraph.graphError != null)
+			{
+				error = FacebookGraph.graphError;
+			}
+			else if (!FacebookGraph.sessionOpen)
 			{
 				error = "An active access token must be used to query information about the current user.";
 			}

@@ -14,6 +14,8 @@ namespace Prime31
 		public static string localUserId = "", localUserName = "";
 		// When set, sign-in is refused and the login-failed event is raised.
 		public static bool refuseLogin;
+		// When set, every graph request fails with this error (the service cannot be reached).
+		public static string graphError;
 		public static bool sessionOpen;
 		// Permissions the user has granted to the app; they outlive a logout, as on the service.
 		public static List<string> grantedPermissions = new List<string>();
