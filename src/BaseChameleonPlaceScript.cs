@@ -35,8 +35,8 @@ public abstract class BaseChameleonPlaceScript<T_ROOT, T_SPR_NAME, T_INFO, T_SAV
 	}
 	
 	/// <summary>
-	/// Confirming the pop-up pays the price and selects the row; without enough currency the
-	/// matching currency shop opens.
+	/// Confirming the pop-up pays the price and moves the row to select, from where it is selected;
+	/// without enough currency the matching currency shop opens.
 	/// </summary>
 	protected override void InitMoreBuyState(ItemActions buyState)
 	{
@@ -49,7 +49,7 @@ public abstract class BaseChameleonPlaceScript<T_ROOT, T_SPR_NAME, T_INFO, T_SAV
 			
 			Action buyCallback = delegate() {
 				CheckEnoughCurrencyCondition(delegate() {
-					ChangeState(SelectedState);
+					ChangeState(SelectState);
 				}, delegate() {
 					GetPopupScript().ShowIabPopup(GetCurrencyType());
 				}, true);

@@ -18,6 +18,6 @@ public class CandyItemSavedData : BaseItemSavedDataV2<ItemSpriteNames, CandyShop
 	public override void Load(string key, string defaultState)
 	{
 		base.Load(key, defaultState);
-		ItemInfo.CurrUpgradedLevel = PlayerPrefs.GetInt(mKey + "_Level", 0);
+		ItemInfo.CurrUpgradedLevel = PlayerPrefs.GetInt(mKey + "_Level", 1);
 	}
 }
