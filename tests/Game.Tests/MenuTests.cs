@@ -57,7 +57,6 @@ public class MenuTests
 	public void MenuPagesAreFilledAndShown()
 	{
 		Scene.Reset();
-		FacebookGraph.sessionOpen = false;
 		MainPage p = Menu();
 		Animation anim = p.menuLeftView.GetComponent<Animation>();
 		P.SetInfo(MUSIC_STATE, 0);
@@ -156,7 +155,6 @@ public class MenuTests
 	public void FacebookButtonLogsInOrOutByItsLabel()
 	{
 		Scene.Reset();
-		FacebookGraph.sessionOpen = FacebookGraph.refuseLogin = false;
 		FacebookGraph.localUserId = "77";
 		MainPage p = Menu();
 		p.SetFaceBookLoginOrLogout();

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using Prime31;
 using UnityEngine;
 using Xunit;
@@ -9,33 +8,12 @@ public class ResultsTests
 {
 	static int loads;
 
-	// Gives each unset public widget, object and clip field its own child, as the scene's inspector would.
-	static T Wire<T>(T b) where T : Component
-	{
-		foreach (FieldInfo f in b.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			if (f.GetValue(b) != null) continue;
-			if (f.FieldType == typeof(GameObject)) f.SetValue(b, Scene.Make(f.Name, b.gameObject));
-			else if (f.FieldType == typeof(AudioClip)) f.SetValue(b, new AudioClip { name = f.Name });
-			else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(b, Scene.Make(f.Name, b.gameObject).AddComponent(f.FieldType));
-		}
-		return b;
-	}
-
 	static AudioManager Begin()
 	{
 		Scene.Reset();
 		loads = 0;
-		TaskLoader.Instance.calls.Clear();
-		FlurryAgent.Instance.calls.Clear();
-		PlayGameServices.calls.Clear();
-		TwitterPlugin.postedStatuses.Clear();
-		FacebookGraph.sessionOpen = false;
-		FacebookGraph.grantedPermissions.Clear();
-		FacebookGraph.wallPosts.Clear();
-		FacebookGraph.scores.Clear();
 		FacebookGraph.localUserId = "u1";
-		return Wire(Scene.Add<AudioManager>("Audio"));
+		return Scene.Wire(Scene.Add<AudioManager>("Audio"));
 	}
 
 	static EndGameTimeAttackScript TimeAttack(int score, float stars)
@@ -44,7 +22,7 @@ public class ResultsTests
 		EatCandy.mCoin = 3;
 		GameManager.starForStage = stars;
 		GameManager.basePointforStar3 = 300;
-		EndGameTimeAttackScript s = Wire(Scene.Add<EndGameTimeAttackScript>("EndGame"));
+		EndGameTimeAttackScript s = Scene.Wire(Scene.Add<EndGameTimeAttackScript>("EndGame"));
 		foreach (string n in new[] { "1", "2", "3" }) Scene.Make(n, s.endStars);
 		return s;
 	}
@@ -61,15 +39,15 @@ public class ResultsTests
 
 	static void Prefab<T>(string name) where T : Component
 	{
-		EngineHost.RegisterResource("EndGame/" + name, Wire(Scene.Add<T>(name)).gameObject);
+		EngineHost.RegisterResource("EndGame/" + name, Scene.Wire(Scene.Add<T>(name)).gameObject);
 	}
 
 	// The results scene, the bar with its flying icons, the two dialog scenes and the dialog prefabs.
 	static EndGameTouramentScript Tourament()
 	{
-		UniversalBarManager bar = Wire(Scene.Add<UniversalBarManager>("Bar"));
+		UniversalBarManager bar = Scene.Wire(Scene.Add<UniversalBarManager>("Bar"));
 		bar.tag = "UniversalBar";
-		Wire(bar.gameObject.AddComponent<StatusBarScript>());
+		Scene.Wire(bar.gameObject.AddComponent<StatusBarScript>());
 		bar.flyingPrefabs = new GameObject[4];
 		bar.flyingTargets = new GameObject[4];
 		for (int i = 0; i < 4; i++)
@@ -83,20 +61,20 @@ public class ResultsTests
 			loads++;
 			EndGameDialogAnimatorWithUnlockedChameleons d = Scene.Add<EndGameDialogAnimatorWithUnlockedChameleons>("Chameleons");
 			d.tag = "EndGameDialogAnimator";
-			d.UnlockDialogRoot = Wire(Scene.Add<EndGameUnlockDialogWithChameleons>("Unlock", d.gameObject)).gameObject;
+			d.UnlockDialogRoot = Scene.Wire(Scene.Add<EndGameUnlockDialogWithChameleons>("Unlock", d.gameObject)).gameObject;
 		});
 		Prefab<EndGameUnlockDialog>("EndGameUnlockDialog");
 		Prefab<EndGameLevelUpDialogScript>("EndGameLevelUpDialog");
 		Prefab<UISprite>("UnlockedCandy");
 		Prefab<UISprite>("UnlockedPlace");
-		EndGameTouramentScript s = Wire(Scene.Add<EndGameTouramentScript>("Results"));
+		EndGameTouramentScript s = Scene.Wire(Scene.Add<EndGameTouramentScript>("Results"));
 		s.tag = "EndGameTouramentRoot";
 		ChangeMissionAnimation row = s.mission0.AddComponent<ChangeMissionAnimation>();
 		row.firstLineLabel = s.tourementPiranhaLabel;
 		row.completedSprite = s.piranhaSpriteActive.gameObject;
-		Wire(row);
-		Wire(s.mission1.AddComponent<ChangeMissionAnimation>());
-		Wire(s.mission2.AddComponent<ChangeMissionAnimation>());
+		Scene.Wire(row);
+		Scene.Wire(s.mission1.AddComponent<ChangeMissionAnimation>());
+		Scene.Wire(s.mission2.AddComponent<ChangeMissionAnimation>());
 		return s;
 	}
 

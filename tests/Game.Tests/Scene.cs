@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using Prime31;
 using UnityEngine;
 using Xunit;
 
@@ -34,6 +35,33 @@ public static class Scene
 		Tongue.eatByTongue = false;
 		Tongue.tongueSize = 0f;
 		LifeManager.life = 3;
+		ResetServices();
+	}
+
+	/// <summary>
+	/// The plug-in stand-ins keep what they were asked, and the Facebook one its store and
+	/// listeners, for the process; a test starts with none of it.
+	/// </summary>
+	static void ResetServices()
+	{
+		FlurryAgent.Instance.calls.Clear();
+		TaskLoader.Instance.calls.Clear();
+		PlayGameServices.calls.Clear();
+		GoogleIAB.calls.Clear();
+		TwitterPlugin.postedStatuses.Clear();
+		TwitterPlugin.postSucceeds = true;
+		foreach (FieldInfo field in typeof(FacebookManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+		{
+			field.SetValue(null, null);
+		}
+		FacebookGraph.sessionOpen = false;
+		FacebookGraph.refuseLogin = false;
+		FacebookGraph.graphError = null;
+		FacebookGraph.grantedPermissions.Clear();
+		FacebookGraph.users.Clear();
+		FacebookGraph.scores.Clear();
+		FacebookGraph.requests.Clear();
+		FacebookGraph.wallPosts.Clear();
 	}
 
 	public static GameObject Make(string name, GameObject parent = null)
@@ -49,6 +77,35 @@ public static class Scene
 	public static T Add<T>(string name, GameObject parent = null) where T : Component
 	{
 		return Make(name, parent).AddComponent<T>();
+	}
+
+	/// <summary>
+	/// Gives each unset public object, clip and component field of the script a child of its own,
+	/// those components wired the same way, as the scene's inspector would.
+	/// </summary>
+	public static T Wire<T>(T script) where T : Component
+	{
+		foreach (FieldInfo field in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			Type type = field.FieldType;
+			if (field.GetValue(script) != null)
+			{
+				continue;
+			}
+			if (type == typeof(GameObject))
+			{
+				field.SetValue(script, Make(field.Name, script.gameObject));
+			}
+			else if (type == typeof(AudioClip))
+			{
+				field.SetValue(script, new AudioClip { name = field.Name });
+			}
+			else if (typeof(Component).IsAssignableFrom(type))
+			{
+				field.SetValue(script, Wire(Make(field.Name, script.gameObject).AddComponent(type)));
+			}
+		}
+		return script;
 	}
 
 	public static void Frames(int count)

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
-using SmoothMoves;
 using UnityEngine;
 using Xunit;
 using T = PlayerInfo.InfoType;
@@ -15,34 +13,18 @@ public class ShopTests
 	static UniversalBarManager bar;
 	static AudioManager audio;
 
-	// Fills a script's unset widget, object and clip fields with new children, as the prefab holds them.
-	static C Fill<C>(C c) where C : Component
-	{
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			Type t = f.FieldType;
-			if (f.GetValue(c) != null) continue;
-			if (t == typeof(GameObject)) f.SetValue(c, Scene.Make(f.Name, c.gameObject));
-			else if (t == typeof(AudioClip)) f.SetValue(c, new AudioClip { name = f.Name });
-			else if (typeof(UIWidget).IsAssignableFrom(t) || t == typeof(UIImageButton) || t == typeof(BoneAnimation) || t == typeof(AudioSource))
-				f.SetValue(c, Fill((Component)Scene.Make(f.Name, c.gameObject).AddComponent(t)));
-		}
-		return c;
-	}
-
 	static void Shop(int level, int coins, int diamonds)
 	{
 		Scene.Reset();
 		P.SetInfo(T.LEVEL, level);
 		P.SetInfo(T.COIN, coins);
 		P.SetInfo(T.DIAMOND, diamonds);
-		PlayGameServices.calls.Clear();
-		audio = Fill(Scene.Add<AudioManager>("AudioManager"));
-		bar = Fill(Scene.Add<UniversalBarManager>("Bar"));
+		audio = Scene.Wire(Scene.Add<AudioManager>("AudioManager"));
+		bar = Scene.Wire(Scene.Add<UniversalBarManager>("Bar"));
 		GlobalInfoHolderScript h = Scene.Add<GlobalInfoHolderScript>("Holder");
 		h.ListViewCamera = Scene.Add<UIDraggableCamera>("Camera").gameObject;
 		h.ChameleonTabContainer = Scene.Add<ChameleonsTabScript>("ChameleonTab").gameObject;
-		pop = Fill(Scene.Add<PopupShopScript>("Popup"));
+		pop = Scene.Wire(Scene.Add<PopupShopScript>("Popup"));
 		pop.gameObject.SetActive(false);
 		h.ShopPopupObj = pop.gameObject;
 		holder = h.gameObject;
@@ -52,7 +34,7 @@ public class ShopTests
 	{
 		GameObject row = Scene.Make(rowName);
 		row.AddComponent<UIDragCamera>();
-		Fill(row.AddComponent<I>());
+		Scene.Wire(row.AddComponent<I>());
 		EngineHost.RegisterResource("ShopPrefab/" + rowName, row);
 		R root = Scene.Add<R>(rowName + "Root");
 		root.gameObject.AddComponent<UITable>();

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -27,26 +26,15 @@ public class SocialTests : IDisposable
 	{
 		WWW.client = savedClient;
 		if (web != null) web.Stop();
-		Fb();
 	}
 
-	// Local user "me" with nothing granted; earlier GameFacebook listeners dropped.
+	// Local user "me", signed in with publish granted or with nothing granted (after Scene.Reset).
 	static void Fb(bool signedIn = false)
 	{
-		foreach (FieldInfo f in typeof(FacebookManager).GetFields(BindingFlags.Static | BindingFlags.NonPublic)) f.SetValue(null, null);
 		G.localUserId = "me";
 		G.localUserName = "Me";
-		G.refuseLogin = false;
-		G.graphError = null;
-		G.grantedPermissions = signedIn ? new List<string> { "email", "publish_actions" } : new List<string>();
-		G.users.Clear();
-		G.scores.Clear();
-		G.requests.Clear();
-		G.wallPosts.Clear();
+		if (signedIn) G.grantedPermissions.AddRange(new[] { "email", "publish_actions" });
 		G.sessionOpen = signedIn;
-		PlayGameServices.calls.Clear();
-		TwitterPlugin.postedStatuses.Clear();
-		TwitterPlugin.postSucceeds = true;
 	}
 
 	// Friends f1, f2, ... as name, score pairs.
