@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// HUD pop-up for a meal (several treats at once); shows the sprite of the mode and removes itself
@@ -15,12 +14,6 @@ public class CandyMode : MonoBehaviour
 	{
 		modeSprite.SetSprite("mode" + mode);
 		modeSprite.Build();
-		StartCoroutine(RemoveSelf());
-	}
-
-	IEnumerator RemoveSelf()
-	{
-		yield return new WaitForSeconds(kShowTime);
-		Destroy(this.gameObject);
+		Destroy(this.gameObject, kShowTime);
 	}
 }

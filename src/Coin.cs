@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// A coin that pops out above the hero: each one is a coin earned this round (EatCandy.mCoin) and
@@ -14,12 +13,6 @@ public class Coin : MonoBehaviour
 	{
 		EatCandy.mCoin++;
 		PlayerInfo.INSTANCE.IncInfo(PlayerInfo.InfoType.COIN, 1, true);
-		StartCoroutine(RemoveSelf());
-	}
-
-	IEnumerator RemoveSelf()
-	{
-		yield return new WaitForSeconds(kShowTime);
-		Destroy(this.gameObject);
+		Destroy(this.gameObject, kShowTime);
 	}
 }

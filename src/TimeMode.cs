@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// HUD pop-up for a time change in time attack: 105 is the +3 s bonus, 106 the -2 s for a miss and
@@ -25,12 +24,6 @@ public class TimeMode : MonoBehaviour
 			timeLabel.text = "-4";
 			break;
 		}
-		StartCoroutine(RemoveSelf());
-	}
-
-	IEnumerator RemoveSelf()
-	{
-		yield return new WaitForSeconds(kShowTime);
-		Destroy(this.gameObject);
+		Destroy(this.gameObject, kShowTime);
 	}
 }
