@@ -64,12 +64,12 @@ namespace Prime31
 				if (parameters.TryGetValue("to", out to) && !string.IsNullOrEmpty(to))
 				{
 					string[] ids = to.Split(',');
+					string appId, data, message;
+					parameters.TryGetValue("appid", out appId);
+					parameters.TryGetValue("data", out data);
+					parameters.TryGetValue("message", out message);
 					for (int i = 0; i < ids.Length; i++)
 					{
-						string appId, data, message;
-						parameters.TryGetValue("appid", out appId);
-						parameters.TryGetValue("data", out data);
-						parameters.TryGetValue("message", out message);
 						FacebookGraph.requests.Add(new FacebookGraph.AppRequest { id = requestId + "_" + ids[i], appId = appId, fromId = FacebookGraph.localUserId, toId = ids[i], message = message, data = data });
 						url += "&to%5B" + i + "%5D=" + ids[i];
 					}
