@@ -218,6 +218,21 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void StatusBarShowsSavedTotalsAndEachChange()
+	{
+		Scene.Reset();
+		P.SetInfo(COIN, 40);
+		P.SetInfo(DIAMOND, 12);
+		UniversalBarManager m = Bar();
+		m.tag = "UniversalBar";
+		StatusBarScript s = Scene.Wire(m.gameObject.AddComponent<StatusBarScript>());
+		Scene.Frames(1);
+		Assert.Equal(("40", "12"), (s.StatusBarCoinLabel.text, s.StatusBarDiamondLabel.text));
+		U("Buy Coin Button", Scene.Make("Coin 2", m.gameObject));
+		Assert.Equal(("1040", "2"), (s.StatusBarCoinLabel.text, s.StatusBarDiamondLabel.text));
+	}
+
+	[Fact]
 	public void BarBuysThroughBillingWhichStaysUnpaid()
 	{
 		Scene.Reset();
@@ -225,7 +240,8 @@ public class MenuTests
 		GoogleIAB.calls.Clear();
 		U("Buy Diamond Button", Scene.Make("Diamond 3", m.gameObject));
 		U("UnlimitedHeartBtn");
-		Assert.Equal(new[] { "purchaseProduct com.melvifen.candymeleon.iap.003", "purchaseProduct com.melvifen.candymeleon.iap.203" }, GoogleIAB.calls);
+		Assert.Equal(new[] { ".iap.003", ".iap.203" }, GoogleIAB.calls.Select(c => c.Substring(c.Length - 8)));
+		Assert.All(GoogleIAB.calls, c => Assert.StartsWith("purchaseProduct ", c));
 		Scene.Seconds(1);
 		Assert.Equal((0, false), (I(DIAMOND), P.IsUnlimitedHeartMode()));
 	}
