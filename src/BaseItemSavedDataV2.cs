@@ -11,7 +11,7 @@ public class BaseItemSavedDataV2<T_SPR_NAME, T_INFO> : BaseItemSavedDataV1<T_INF
 	protected string mKey;
 	private string mState;
 	
-	public string State {
+	public virtual string State {
 		get {
 			return mState;
 		}

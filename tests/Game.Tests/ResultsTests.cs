@@ -43,7 +43,7 @@ public class ResultsTests
 	}
 
 	// The results scene, the bar with its flying icons, the two dialog scenes and the dialog prefabs.
-	static EndGameTouramentScript Tourament()
+	internal static EndGameTouramentScript Tourament()
 	{
 		UniversalBarManager bar = Scene.Wire(Scene.Add<UniversalBarManager>("Bar"));
 		bar.tag = "UniversalBar";

@@ -206,6 +206,27 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void SelectedChameleonIsTheSkinThatPaysItsBonus()
+	{
+		Shop(4, 0, 0);
+		PlayerPrefs.SetString("ChameleonItemScript_2_State", "SELECT");
+		LevelConfig config = Config();
+		ChameleonRootScript root = Root<ChameleonRootScript, ChameleonItemScript>("ChameleonItem", r => r.GameLevelConfig = config);
+		Assert.Equal("green", LevelExpCalculator.INSTANCE.SelectedSkin());
+		Send(Row<ChameleonItemScript>(root, 2), "OnBtnBuyClicked");
+		Send(pop, "OnBtnBuyClicked");
+		Assert.Equal("gold", LevelExpCalculator.INSTANCE.SelectedSkin());
+
+		GameManager.modeGame = 1;
+		EatCandy.mCoin = 10;
+		EndGameTouramentScript s = ResultsTests.Tourament();
+		Scene.Frames(1);
+		int percent = int.Parse(s.tourementCoinsIconLabel.text.Trim('+', '%'));
+		Assert.InRange(percent, 40, 120);
+		Assert.Equal(percent / 10, P.GetInfo(T.COIN));
+	}
+
+	[Fact]
 	public void PlaceShopShowsSpritesBuysAndSelectsOne()
 	{
 		Shop(1, 0, 50);
