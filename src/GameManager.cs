@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -27,4 +28,17 @@ public class GameManager : MonoBehaviour
 	public static int basePointforStar3 = 0;
 
 	public static float scoreBonus = 0f;
+
+	/// <summary>
+	/// A round starts the "in one game" counters from 0, and the results list then holds only the
+	/// active missions, so a mission replaced on the last results screen is not paid again.
+	/// </summary>
+	void Start()
+	{
+		foreach (STCountType countType in Enum.GetValues(typeof(STCountType)))
+		{
+			StatisticModel.INSTANCE.SetAmount(0f, countType, STRangeType.RANGE_GAME_START);
+		}
+		MissionModelCal.INSTANCE.FindOrUpdateActiveMissionNamesAndStatus();
+	}
 }

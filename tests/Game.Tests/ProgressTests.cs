@@ -289,6 +289,28 @@ public class ProgressTests
 	}
 
 	[Fact]
+	public void OneGameCountersStartAgainWithEachRoundAfterARestartToo()
+	{
+		Scene.Reset();
+		GameManager.modeGame = 1;
+		MissionInfo candies = Mission(STCountType.COUNT_CANDIES);
+		candies.rangeType = STRangeType.RANGE_GAME_START;
+		candies.amount = 100;
+		for (int round = 0; round < 2; round++)
+		{
+			EatCandy mouth = Scene.Game();
+			Scene.Frames(1);
+			for (int i = 0; i < 5; i++) Scene.Eat(mouth, Scene.Treat(CandyTypeTable.CandyYellow));
+			S.SaveMissionToSDCard();
+			Fresh<StatisticModel>();
+			Application.LoadLevel("Menu");
+		}
+		Assert.Equal(5f, Amount(STCountType.COUNT_CANDIES, STRangeType.RANGE_GAME_START));
+		Assert.Equal(10f, Amount(STCountType.COUNT_CANDIES, STRangeType.RANGE_MISSION_START));
+		Assert.Equal(10f, Amount(STCountType.COUNT_CANDIES, STRangeType.RANGE_TOTAL));
+	}
+
+	[Fact]
 	public void AmountsAndMissionsSurviveARestart()
 	{
 		Scene.Reset();

@@ -229,6 +229,31 @@ public class ResultsTests
 	}
 
 	[Fact]
+	public void MissionIsPaidOnTheResultsOfItsOwnRoundOnly()
+	{
+		Begin();
+		GameManager.modeGame = 1;
+		PlayerInfo.INSTANCE.SetInfo(PlayerInfo.InfoType.LEVEL, 5);
+		MissionInfo done = MissionModelCal.INSTANCE.ActiveMissions().Find(m => m.countType == STCountType.COUNT_CANDIES);
+		done.amount = 1;
+		int[] first = null;
+		for (int round = 0; round < 2; round++)
+		{
+			EatCandy mouth = Scene.Game();
+			Scene.Frames(1);
+			if (round == 0) Scene.Eat(mouth, Scene.Treat(CandyTypeTable.CandyYellow));
+			Application.LoadLevel("Results");
+			Scene.Wire(Scene.Add<AudioManager>("Audio"));
+			Tourament();
+			Scene.Seconds(1f);
+			int[] totals = { Info(PlayerInfo.InfoType.COIN), Info(PlayerInfo.InfoType.DIAMOND), PlayerInfo.INSTANCE.LevelExp };
+			first = first ?? totals;
+		}
+		Assert.Equal(200 + done.xp, first[2]);
+		Assert.Equal(new[] { first[0], first[1], first[2] + 200 }, new[] { Info(PlayerInfo.InfoType.COIN), Info(PlayerInfo.InfoType.DIAMOND), PlayerInfo.INSTANCE.LevelExp });
+	}
+
+	[Fact]
 	public void UnlockedChameleonLoadsChameleonDialogSceneAndUsesItsAssignedDialog()
 	{
 		Begin();
