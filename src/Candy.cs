@@ -64,6 +64,7 @@ public class Candy : PooledGameObjectScript
 		Vector3 pos = this.gameObject.transform.localPosition;
 		pos.z = this.mZIndex;
 		this.gameObject.transform.localPosition = pos;
+		this.gameObject.transform.localScale = new Vector3(1, 1, 1);
 		
 		this.angularRotation = 0;
 		this.isGenParticle = false;
@@ -212,7 +213,7 @@ public class Candy : PooledGameObjectScript
 				}
 		
 				// rotate candy based on angular velocity
-				angularRotation += this.gameObject.transform.localRotation.z + this.physics.angularVelocity * timeChange;
+				angularRotation += this.physics.angularVelocity * timeChange;
 				this.gameObject.transform.localRotation = Quaternion.Euler(0, 0, angularRotation);
 			}
 		}

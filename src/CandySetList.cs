@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 using System.Linq;
+using System.Globalization;
 
 /// <summary>
 /// One launch entry in a spawn pattern. A value of -1 means "use the random default" in
@@ -93,39 +94,39 @@ public class CandySetList : ICloneToV2<CandySetMode>
 							else if(modeChildChild.InnerText == DELAY_TAG)
 							{
 								XmlNode delayNode = modeChildChild.NextSibling;
-								// float.Parse follows the current culture, so a decimal comma
-								// locale can misread values like "0.5".
-								candySetItem.delay = float.Parse(delayNode.InnerText);
+								// Plist reals are written with a dot whatever the device's
+								// culture, so they are read with the invariant culture.
+								candySetItem.delay = float.Parse(delayNode.InnerText, CultureInfo.InvariantCulture);
 							}
 							else if(modeChildChild.InnerText == FORCE_X_TAG)
 							{
 								XmlNode forceXNode = modeChildChild.NextSibling;
-								candySetItem.forceXPercent = float.Parse(forceXNode.InnerText);
+								candySetItem.forceXPercent = float.Parse(forceXNode.InnerText, CultureInfo.InvariantCulture);
 							}
 							else if(modeChildChild.InnerText == FORCE_X_RANDOM_TAG)
 							{
 								XmlNode forceXRandomNode = modeChildChild.NextSibling;
-								candySetItem.forceXPercentRandom = float.Parse(forceXRandomNode.InnerText);
+								candySetItem.forceXPercentRandom = float.Parse(forceXRandomNode.InnerText, CultureInfo.InvariantCulture);
 							}
 							else if(modeChildChild.InnerText == FORCE_Y_TAG)
 							{
 								XmlNode forceYNode = modeChildChild.NextSibling;
-								candySetItem.forceYPercent = float.Parse(forceYNode.InnerText);
+								candySetItem.forceYPercent = float.Parse(forceYNode.InnerText, CultureInfo.InvariantCulture);
 							}
 							else if(modeChildChild.InnerText == FORCE_Y_RANDOM_TAG)
 							{
 								XmlNode forceYRandomNode = modeChildChild.NextSibling;
-								candySetItem.forceYPercentRandom = float.Parse(forceYRandomNode.InnerText);
+								candySetItem.forceYPercentRandom = float.Parse(forceYRandomNode.InnerText, CultureInfo.InvariantCulture);
 							}
 							else if(modeChildChild.InnerText == START_Y_TAG)
 							{
 								XmlNode startingYNode = modeChildChild.NextSibling;
-								candySetItem.startingYPercent = float.Parse(startingYNode.InnerText);
+								candySetItem.startingYPercent = float.Parse(startingYNode.InnerText, CultureInfo.InvariantCulture);
 							}
 							else if(modeChildChild.InnerText == START_Y_RANDOM_TAG)
 							{
 								XmlNode startingYRandomNode = modeChildChild.NextSibling;
-								candySetItem.startingYPercentRandom = float.Parse(startingYRandomNode.InnerText);
+								candySetItem.startingYPercentRandom = float.Parse(startingYRandomNode.InnerText, CultureInfo.InvariantCulture);
 							}
 						}
 						candyList.Add(candySetItem);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 using System.Linq;
+using System.Globalization;
 
 /// <summary>
 /// Reads the upgrade levels for one index out of plist/dict/candyUpgrades.
@@ -66,11 +67,11 @@ public class CandyUpgradeList
 													}
 													else if(keyNodeItem2.InnerText == "chanceMultiplier")
 													{
-														candyUpgradeModel.chanceMultiplier = float.Parse(keyNodeItem2.NextSibling.InnerText);
+														candyUpgradeModel.chanceMultiplier = float.Parse(keyNodeItem2.NextSibling.InnerText, CultureInfo.InvariantCulture);
 													}
 													else if(keyNodeItem2.InnerText == "doubleChance")
 													{
-														candyUpgradeModel.doubleChance = float.Parse(keyNodeItem2.NextSibling.InnerText);
+														candyUpgradeModel.doubleChance = float.Parse(keyNodeItem2.NextSibling.InnerText, CultureInfo.InvariantCulture);
 													}
 													else if(keyNodeItem2.InnerText == "score")
 													{
@@ -82,7 +83,7 @@ public class CandyUpgradeList
 													}
 													else if(keyNodeItem2.InnerText == "tripleChance")
 													{
-														candyUpgradeModel.tripleChance = float.Parse(keyNodeItem2.NextSibling.InnerText);
+														candyUpgradeModel.tripleChance = float.Parse(keyNodeItem2.NextSibling.InnerText, CultureInfo.InvariantCulture);
 													}
 												}
 												this.candyUpgradeList.Add(candyUpgradeModel);

@@ -9,7 +9,8 @@ public class EndGameDialogAnimatorWithUnlockedChameleons : EndGameDialogAnimator
 
     public override GameObject GetUnlockDialogRoot()
     {
-        // Returns the assigned object as is; nothing is created and no null check is made.
-        return UnlockDialogRoot;
+        // Returns the assigned object, kept as the unlock dialog so that the level-up dialog
+        // hides it; nothing is created and no null check is made.
+        return mUnlockDialogObject = UnlockDialogRoot;
     }
 }

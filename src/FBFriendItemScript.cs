@@ -176,6 +176,8 @@ public class FBFriendItemScript : BaseItemScriptV1<FBFriendRootScript, FBUserInf
 	}
 	
 	void OnDestroy() {
+		GetRootScript().OnBeforeRefreshingListView -= OnBeforeRefreshingListViewCallback;
+		GetRootScript().OnAfterRefreshingListView -= OnAfterRefreshingListViewCallback;
 		if(!isItemOfPlayer()) {
 			TIMER.OnDestroy();
 		}

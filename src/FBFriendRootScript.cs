@@ -302,7 +302,11 @@ public class FBFriendRootScript : BaseRootScriptV1<FBUserInfo>
 			mIsAfterRefreshingListViewCallbackCreated = true;
 			UITable.OnReposition onRepositionCallback = delegate()
 			{
-				OnAfterRefreshingListView();
+				// Rows remove their callbacks when destroyed, so the event can be empty by now.
+				if (OnAfterRefreshingListView != null)
+				{
+					OnAfterRefreshingListView();
+				}
 			};
 			GetTable().onReposition += onRepositionCallback;
 		}
@@ -331,6 +335,7 @@ public class FBFriendRootScript : BaseRootScriptV1<FBUserInfo>
 	{
 		// Success and failure both leave loading and move to the logged-in state; on failure the
 		// list stays as it was.
+		this.mIsLoadingFriends = true;
 		Action<List<FBUserInfo>> finishCallback = delegate(List<FBUserInfo> fbUserInfos)
 		{
 			this.mIsLoadingFriends = false;

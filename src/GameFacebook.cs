@@ -13,6 +13,7 @@ public class GameFacebook
     private System.Action<string> mDialogCompletedCallback;
     private System.Action<P31Error> mDialogErrorCallback;
     private System.Action successActionCallBack;
+    private System.Action errorActionCallBack;
     private bool isFacebookIdNull;
 
     private static GameFacebook mInstance;
@@ -134,24 +135,26 @@ public class GameFacebook
 
     public void Login(System.Action successCallback, System.Action<P31Error> errorCallback)
     {
+        System.Action successCallbackWrapper = null;
+        System.Action<P31Error> errorCallbackWrapper = null;
         if (successCallback != null)
         {
-            System.Action successCallbackWrapper = null;
             successCallbackWrapper = () => {
                 FlurryAgent.Instance.logEvent("Facebook Connect");
                 FlurryAgent.Instance.onPageView();
                 successCallback();
                 FacebookManager.sessionOpenedEvent -= successCallbackWrapper;
+                FacebookManager.loginFailedEvent -= errorCallbackWrapper;
             };
             FacebookManager.sessionOpenedEvent += successCallbackWrapper;
         }
 
         if (errorCallback != null)
         {
-            System.Action<P31Error> errorCallbackWrapper = null;
             errorCallbackWrapper = (P31Error err) => {
                 errorCallback(err);
                 FacebookManager.loginFailedEvent -= errorCallbackWrapper;
+                FacebookManager.sessionOpenedEvent -= successCallbackWrapper;
             };
             FacebookManager.loginFailedEvent += errorCallbackWrapper;
         }
@@ -271,6 +274,10 @@ public class GameFacebook
     private void OnGetGraphComplete(string error, object result)
     {
         Debug.Log("KAI - Facebook >> OnGetGraphComplete >> GetAppRequest: " + error);
+        if (!string.IsNullOrEmpty(error))
+        {
+            return;
+        }
         Utils.logObject(result);
         string serializedObject = Newtonsoft.Json.JsonConvert.SerializeObject(result);
         AppRequestFacebook facebookObj = Newtonsoft.Json.JsonConvert.DeserializeObject<AppRequestFacebook>(serializedObject);
@@ -303,7 +310,6 @@ public class GameFacebook
 
     public void DeleteRequest(string id)
     {
-        PlayerInfo.INSTANCE.IncInfo(PlayerInfo.InfoType.HEART, 1, true);
         Facebook.instance.graphRequest(id + "?method=delete", HTTPVerb.POST, new Action<string, object>(this.OnDeleteRequestComplete));
     }
 
@@ -316,6 +322,7 @@ public class GameFacebook
         }
         else
         {
+            PlayerInfo.INSTANCE.IncInfo(PlayerInfo.InfoType.HEART, 1, true);
             Utils.logObject(result);
         }
     }
@@ -354,6 +361,15 @@ public class GameFacebook
     {
         Debug.Log("Facebook >> OnGetScoreComplete >> error: " + error);
         Utils.logObject(result);
+        if (!string.IsNullOrEmpty(error) && this.isFacebookIdNull)
+        {
+            this.isFacebookIdNull = false;
+            if (errorActionCallBack != null)
+            {
+                errorActionCallBack();
+            }
+            return;
+        }
 
         string serializedObject = Newtonsoft.Json.JsonConvert.SerializeObject(result);
         MyFacebook facebookObj = Newtonsoft.Json.JsonConvert.DeserializeObject<MyFacebook>(serializedObject);
@@ -422,6 +438,7 @@ public class GameFacebook
             Debug.Log("KAI - Facebook >> PlayerInfo.INSTANCE.FacebookID is NULL");
             this.isFacebookIdNull = true;
             successActionCallBack = temp;
+            errorActionCallBack = errorAction;
             this.GetFacebookId();
         }
         else
@@ -554,9 +571,9 @@ public class GameFacebook
 
     public void InvitePlayer(Action onSuccessCallback)
     {
+        System.Action<string> callbackWrapper = null;
         if (onSuccessCallback != null)
         {
-            System.Action<string> callbackWrapper = null;
             callbackWrapper = (string url) => {
 				Debug.Log("dialogCompletedWithUrlEvent >> InvitePlayer");
                 if (!url.Contains("frictionless"))
@@ -579,6 +596,7 @@ public class GameFacebook
         }
         else
         {
+            mDialogCompletedCallback -= callbackWrapper;
             Login();
         }
     }
@@ -655,6 +673,8 @@ public class GameFacebook
         {
             mDialogCompletedCallback(url);
         }
+        // The dialog has answered, so its error wrapper is no longer waited for.
+        mDialogErrorCallback = null;
     }
 
     private void dialogFailedEvent(P31Error error)
@@ -664,6 +684,7 @@ public class GameFacebook
         {
             mDialogErrorCallback(error);
         }
+        mDialogCompletedCallback = null;
 		if (!string.IsNullOrEmpty(error.message) 
 			&& UniversalBarManager.INSTANCE != null)
 		{

@@ -27,7 +27,7 @@ public class PlaceRootScript : BaseNormalRootV2<ItemSpriteNames, PlaceShopInfo>
 	protected override List<ItemSpriteNames> InitSprNames()
 	{
 		List<ItemSpriteNames> result = new List<ItemSpriteNames>();
-		result.Add(new ItemSpriteNames("prima-shop-item-bg-day", "prima-shop-item-bg-night-disabled"));
+		result.Add(new ItemSpriteNames("prima-shop-item-bg-day", "prima-shop-item-bg-day-disabled"));
 		result.Add(new ItemSpriteNames("prima-shop-item-bg-night", "prima-shop-item-bg-night-disabled"));
 		result.Add(new ItemSpriteNames("prima-shop-item-bg-beach", "prima-shop-item-bg-beach-disabled"));
 		result.Add(new ItemSpriteNames("prima-shop-item-bg-desert", "prima-shop-item-bg-desert-disabled"));

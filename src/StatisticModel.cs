@@ -58,11 +58,15 @@ public class StatisticModel
 	public void ClearCountType(STCountType countType, STRangeType rangeType)
 	{
 		string keyName = this.GetKeyName(countType, rangeType);
-		// Only clears counters already loaded; an unloaded key keeps its stored value and is read
-		// back on next access.
+		// A counter not loaded yet is cleared too, so its stored value is not read back on next
+		// access.
 		if (this.mMissionAmoumts.ContainsKey(keyName))
 		{
 			this.mMissionAmoumts[keyName] = 0f;
+		}
+		else
+		{
+			this.mMissionAmoumts.Add(keyName, 0f);
 		}
 	}
 

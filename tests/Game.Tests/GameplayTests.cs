@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Xml;
@@ -166,14 +167,16 @@ public class GameplayTests
 		Assert.Equal(0f, a.transform.localPosition.z);
 		Assert.Equal(1f, b.transform.localPosition.z);
 
-		Tongue.Instance.tongueObj.transform.localScale = Vector3.one;
+		Tongue.Instance.tongueObj.transform.localScale = new Vector3(1, 0.5f, 1);
 		a.SendMessage("OnTriggerEnter", Tongue.Instance.GetComponent<Collider>());
+		Scene.Frames(1);
 		a.transform.localPosition = new Vector3(0, -200, 9);
 		Scene.Frames(1);
 		Assert.False(a.gameObject.activeSelf);
 
 		Assert.Same(a.gameObject, GameObjectPool.INSTANCE.GetCandy(prefab));
 		Assert.True(a.gameObject.activeSelf);
+		Assert.Equal(Vector3.one, a.transform.localScale);
 		a.transform.localPosition = new Vector3(10, 200, a.transform.localPosition.z);
 		Assert.Equal(0f, a.transform.localPosition.z);
 		Scene.Frames(1);
@@ -207,6 +210,8 @@ public class GameplayTests
 	[Fact]
 	public void SpawnPatternReadsEachDictOfItsModeWithMinusOneForWhatIsNotGiven()
 	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		XmlDocument doc = Plist("<key>modes</key><dict><key>m1</key><array>"
 			+ "<dict><key>candyType</key><string>point1</string><key>delay</key><real>0.5</real><key>forceXPercent</key><real>0.1</real><key>forceXPercentRandom</key><real>0.2</real>"
 			+ "<key>forceYPercent</key><real>0.3</real><key>forceYPercentRandom</key><real>0.4</real><key>startingYPercent</key><real>0.6</real><key>startingYPercentRandom</key><real>0.7</real></dict>"
@@ -219,6 +224,7 @@ public class GameplayTests
 		Assert.Equal(list.candyList, mode.Datas);
 		Assert.Equal(new[] { " 2 -1 -1 -1 -1 -1 -1" }, new CandySetList("m2", doc).candyList.Select(Item));
 		Assert.Empty(new CandySetList("m3", doc).candyList);
+		CultureInfo.CurrentCulture = culture;
 	}
 
 	[Fact]

@@ -321,8 +321,10 @@ public class ProgressTests
 		S.SaveMissionToSDCard();
 		Fresh<StatisticModel>();
 		Fresh<MissionModelCal>();
+		S.ClearCountType(STCountType.COUNT_CANDIES, STRangeType.RANGE_MISSION_START);
 		Assert.Equal(3f, Amount(STCountType.COUNT_CANDIES, STRangeType.RANGE_TOTAL));
 		Assert.Equal(3f, Amount(STCountType.COUNT_CANDIES, STRangeType.RANGE_GAME_START));
+		Assert.Equal(0f, Amount(STCountType.COUNT_CANDIES, STRangeType.RANGE_MISSION_START));
 		List<MissionInfo> again = M.ActiveMissions();
 		Assert.Equal(missions.ConvertAll(m => m.firstLine + m.countType + m.amount + m.coins), again.ConvertAll(m => m.firstLine + m.countType + m.amount + m.coins));
 		Assert.True(again[0].status);

@@ -302,5 +302,11 @@ public class ResultsTests
 		Assert.Equal(2, holder.transform.childCount);
 		Assert.Same(levelUp, holder.GetLevelUpDialogScript().gameObject);
 		Assert.Equal("TF", Shown(levelUp.transform, holder.GetUnlockDialogScript().transform));
+
+		EndGameDialogAnimatorWithUnlockedChameleons assigned = Scene.Add<EndGameDialogAnimatorWithUnlockedChameleons>("Assigned");
+		assigned.UnlockDialogRoot = Scene.Make("Unlock", assigned.gameObject);
+		assigned.ActiveUnlockDialogRoot();
+		assigned.ActiveLevelUpDialogRoot();
+		Assert.False(assigned.UnlockDialogRoot.activeSelf);
 	}
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -227,6 +228,9 @@ public class SocialTests : IDisposable
 		G.graphError = "Network is unreachable";
 		fb.GetLeaderBoard(null, () => failed++);
 		Assert.Equal(1, failed);
+		P.FacebookID = "";
+		fb.GetLeaderBoard(null, () => failed++);
+		Assert.Equal(2, failed);
 	}
 
 	[Fact]
@@ -258,8 +262,13 @@ public class SocialTests : IDisposable
 		Assert.Single(G.requests, r => r.toId == "f1" && r.appId == "YOUR_FACEBOOK_APP_ID");
 		Assert.Equal(new[] { "incrementAchievement YOUR_ACHIEVEMENT_ID_2 1" }, PlayGameServices.calls);
 		G.sessionOpen = false;
-		fb.SendGift("f1", null, () => failed++);
+		fb.SendGift("f1", () => sent++, () => failed++);
 		Assert.Equal(1, failed);
+		// An invite while signed out signs in and shows no dialog; neither callback outlives its dialog.
+		fb.InvitePlayer(() => invited++);
+		fb.SendGift("f2", () => sent++, null);
+		Assert.Equal((1, 2, 1), (invited, sent, failed));
+		Assert.Equal(2, PlayGameServices.calls.Count);
 	}
 
 	[Fact]
@@ -293,6 +302,13 @@ public class SocialTests : IDisposable
 		Assert.Equal(Vector3.zero, cam.transform.localPosition);
 		Assert.False(rows[2].Timer_BtnSendHeart.gameObject.activeSelf);
 		Assert.True(rows[0].Timer_BtnSendHeart.gameObject.activeSelf);
+
+		// Destroyed rows leave the tab's refresh events, which then still refresh.
+		foreach (FBFriendItemScript r in rows) UnityEngine.Object.Destroy(r.gameObject);
+		Assert.Null(typeof(FBFriendRootScript).GetField("OnBeforeRefreshingListView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tab));
+		tab.QueueListViewToRefresh = true;
+		Scene.Frames(1);
+		Assert.Equal(2, repositions);
 	}
 
 	[Fact]
