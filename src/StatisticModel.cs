@@ -60,14 +60,7 @@ public class StatisticModel
 		string keyName = this.GetKeyName(countType, rangeType);
 		// A counter not loaded yet is cleared too, so its stored value is not read back on next
 		// access.
-		if (this.mMissionAmoumts.ContainsKey(keyName))
-		{
-			this.mMissionAmoumts[keyName] = 0f;
-		}
-		else
-		{
-			this.mMissionAmoumts.Add(keyName, 0f);
-		}
+		this.mMissionAmoumts[keyName] = 0f;
 	}
 
 	public float GetAmountFromCountType(STCountType countType, STRangeType rangeType)
